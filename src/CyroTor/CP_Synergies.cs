@@ -323,8 +323,8 @@ namespace CyroTor
                
 				AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, list, list2);
 				
-				CustomSynergyType synergyType = ETGModCompatibility.ExtendEnum<CustomSynergyType>(CyroTor.ItemPack0.pre2, keyName);
-                entry.bonusSynergies.Add(synergyType);
+				keyID = ETGModCompatibility.ExtendEnum<CustomSynergyType>(CyroTor.ItemPack0.pre2, keyName);
+                entry.bonusSynergies.Add(keyID);
                 ETGMod.Databases.Strings.Synergy.Set(nameKey, name);
 			}
 		}

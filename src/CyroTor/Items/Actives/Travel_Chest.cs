@@ -36,8 +36,8 @@ namespace CyroTor.Items.Actives
             ItemBuilder.SetupItem(item, shortdesc, longdesc, ItemPack0.pre0);
 
             item.SetName(itemTrueName);
-            // Shares the exact Ammonomicon slot of "rxm:tarnisher_bag", with no offset.
-            item.ForcedPositionInAmmonomicon = Game.Items.Get("rxm:tarnisher_bag").ForcedPositionInAmmonomicon;
+            // Shares the exact Ammonomicon slot of "torlavik:tarnisher_bag", with no offset.
+            item.ForcedPositionInAmmonomicon = Game.Items.Get("torlavik:tarnisher_bag").ForcedPositionInAmmonomicon;
 
             FakePrefab.MarkAsFakePrefab(item.gameObject);
             item.gameObject.SetActive(false);

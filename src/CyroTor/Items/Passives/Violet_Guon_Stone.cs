@@ -19,7 +19,7 @@ using Dungeonator;
 using ModTheGungeonAPI;
 using CyroTor.Resources;
 
-using Obberex.SaveAPI;
+using November__23.SaveAPI;
 using Alexandria.Assetbundle;
 using CyroTor.Items.Actives;
 
