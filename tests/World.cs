@@ -92,10 +92,7 @@ namespace ItemPack0.Tests
         /// </summary>
         public static T NextStart<T>(Func<T> body)
         {
-            var context = new AssemblyLoadContext("next start", true);
-            context.Resolving += (c, name) => name.Name is "Stubs" or "ItemPack0" or "ItemPack0.Tests"
-                ? c.LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
-            Assembly tests = context.LoadFromAssemblyPath(typeof(World).Assembly.Location);
+            Assembly tests = new NextStartContext().LoadFromAssemblyPath(typeof(World).Assembly.Location);
             MethodInfo method = tests.GetType(body.Method.DeclaringType.FullName)
                 .GetMethod(body.Method.Name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
             try
@@ -107,6 +104,19 @@ namespace ItemPack0.Tests
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Loads its own copies of the game, the plug-in and the tests; the rest is shared.
+        /// </summary>
+        private class NextStartContext : AssemblyLoadContext
+        {
+            public NextStartContext() : base("next start", true)
+            {
+            }
+
+            protected override Assembly Load(AssemblyName name) => name.Name is "Stubs" or "ItemPack0" or "ItemPack0.Tests"
+                ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
         }
     }
 }
