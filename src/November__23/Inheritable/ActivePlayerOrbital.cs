@@ -32,9 +32,10 @@ namespace November__23.Inheritable
 
         public override void OnDestroy()
         {
-            // Covers an item used up or broken while held, which never goes through OnPreDrop.
+            // An item used up or broken while held is never dropped: run its drop hooks here, so
+            // that its orbital and the handlers a subclass set on the holder go with it.
             if (this.LastOwner != null)
-                this.DestroyOrbital(this.LastOwner);
+                this.OnPreDrop(this.LastOwner);
             base.OnDestroy();
         }
 
