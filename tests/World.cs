@@ -29,8 +29,15 @@ namespace ItemPack0.Tests
         [ModuleInitializer]
         internal static void UseOwnSaveFolder()
         {
-            if (Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") == null)
-                Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "itempack0-tests-" + Guid.NewGuid()));
+            if (Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH") != null)
+                return;
+            string folder = Path.Combine(Path.GetTempPath(), "itempack0-tests-" + Guid.NewGuid());
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) =>
+            {
+                if (Directory.Exists(folder))
+                    Directory.Delete(folder, true);
+            };
         }
 
         /// <summary>
