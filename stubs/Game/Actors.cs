@@ -316,7 +316,6 @@ public class PlayerOrbital : BraveBehaviour
     private float m_angle;
 
     public void SetOrbitalTier(int tier) => m_tier = tier;
-    public int GetOrbitalTier() => m_tier;
 
     public void Initialize(PlayerController owner)
     {

@@ -53,7 +53,6 @@ public static class BaseItems
     private static Gun MakeGun(string name, float damage)
     {
         Gun gun = Make<Gun>(name);
-        gun.gunName = name;
         gun.gunSwitchGroup = name;
         var barrel = new GameObject("Barrel");
         barrel.transform.parent = gun.transform;

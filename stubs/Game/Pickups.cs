@@ -302,7 +302,6 @@ public class ProjectileVolleyData
 
 public class Gun : PickupObject
 {
-    public string gunName;
     public GunClass gunClass;
     public ProjectileVolleyData Volley = new ProjectileVolleyData();
     public float reloadTime = 1f;

@@ -131,7 +131,6 @@ public static class ETGMod
         {
             Gun gun = UnityEngine.Object.Instantiate(baseGun);
             gun.name = gunName;
-            gun.gunName = gunName;
             gun.PickupObjectId = -1;
             gun.Volley.projectiles.Clear();
             Gungeon.Game.Items.Add("outdated_gun_mods:" + gunName, gun);

@@ -45,7 +45,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
     }
 
     public sealed class WaitForSeconds
@@ -81,7 +80,6 @@ namespace UnityEngine
         public static void Step(float deltaTime = 1f / 60f)
         {
             Time.deltaTime = deltaTime;
-            Time.time += deltaTime;
             foreach (Component c in Live())
             {
                 if (!c.m_started && c)

@@ -274,9 +274,4 @@ namespace UnityEngine
     public class ScriptableObject : Object
     {
     }
-
-    public static class Debug
-    {
-        public static void Log(object message) => Console.WriteLine(message);
-    }
 }
