@@ -27,7 +27,7 @@ namespace RalreTec
         /// </summary>
         public static void Init()
         {
-            Color greyish = new Color(204f, 204f, 204f);    //inherit color
+            Color greyish = new Color(204f / 255f, 204f / 255f, 204f / 255f);    //inherit color
             
             /*Custom Color def*/
             Color customRed;

@@ -221,6 +221,7 @@ namespace CyroTor.Items.Passives
             // Places the clone 0.3125 units above the top-right of the player's collider.
             // Parenting makes it follow the player until it is destroyed after the given seconds.
             GameObject vfx = UnityEngine.Object.Instantiate<GameObject>(prefab);
+            vfx.SetActive(true);
             vfx.transform.position = player.specRigidbody.UnitTopRight + new Vector2(0, 0.3125f);
             vfx.transform.parent = player.transform;
             yield return new WaitForSeconds(seconds);
@@ -238,6 +239,7 @@ namespace CyroTor.Items.Passives
             vfxSprite.SetSprite(collection, id);
             FakePrefab.MarkAsFakePrefab(vfx);
             UnityEngine.Object.DontDestroyOnLoad(vfx);
+            vfx.SetActive(false);
             return vfx;
         }
 
