@@ -65,10 +65,3 @@ namespace Gunfiguration
         public static string WithColor(this string text, Color color) => $"[color #{ColorUtility.ToHtmlStringRGB(color)}]{text}[/color]";
     }
 }
-
-namespace Gunfig
-{
-    internal static class Namespace
-    {
-    }
-}

@@ -16,7 +16,7 @@ using Alexandria.ChestAPI;
 using Alexandria.EnemyAPI;
 using Alexandria.EnemyTierAPI;
 
-using Gunfig;
+using Gunfiguration;
 using Dungeonator;
 using ModTheGungeonAPI;
 using CyroTor.Resources;

@@ -13,7 +13,7 @@ using Alexandria.ItemAPI.MinimapAPI;
 using Alexandria.ChestAPI;
 using Alexandria.EnemyAPI;
 using static Alexandria.ItemAPI.ItemBuilder;
-using Gunfig;
+using Gunfiguration;
 using Dungeonator;
 using ModTheGungeonAPI;
 using CyroTor.Resources;
