@@ -40,16 +40,16 @@ namespace CyroTor
 
             public static void Init()
             {
-                List<string> list = new List<string>
+                List<string> mandatoryIDs = new List<string>
                 {
                     "torlavik:travel_chest",
                     "torlavik:heart_chest"
                 };
-                List<string> list2 = null;
+                List<string> optionalIDs = null;
                 
                 // Both listed items are mandatory. A null optional list means only those two
                 // count.
-                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, list, list2);
+                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, mandatoryIDs, optionalIDs);
 
                 // pre2 plus keyName names the new enum value, so keyName must differ between
                 // synergy classes.
@@ -90,15 +90,15 @@ namespace CyroTor
 
             public static void Init()
             {
-                List<string> list = new List<string>
+                List<string> mandatoryIDs = new List<string>
                 {
                     "torlavik:tarnisher_bag",
                     "torlavik:travel_chest"
                 };
 
-                List<string> list2 = null;
+                List<string> optionalIDs = null;
                 
-                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, list, list2);
+                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, mandatoryIDs, optionalIDs);
 
                 CustomSynergyType synergyType = ETGModCompatibility.ExtendEnum<CustomSynergyType>(CyroTor.ItemPack0.pre2, keyName);
                 
@@ -144,7 +144,7 @@ namespace CyroTor
 
             public static void Init()
             {
-                List<string> list0 = new List<string>
+                List<string> mandatoryIDs = new List<string>
                 {
                     "torlavik:tarnisher_bag",
                 };
@@ -152,14 +152,14 @@ namespace CyroTor
                 
                 // tarnisher_bag is required, and the three base-game items are the optional
                 // alternatives.
-                List<string> list1 = new List<string>
+                List<string> optionalIDs = new List<string>
                 {
                     "backpack",
                 	"hidden_compartment",
                 	"utility_belt",
                 };
                 
-                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, list0, list1);
+                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, mandatoryIDs, optionalIDs);
 
                 CustomSynergyType synergyType = ETGModCompatibility.ExtendEnum<CustomSynergyType>(CyroTor.ItemPack0.pre2, keyName);
                 entry.bonusSynergies.Add(synergyType);
@@ -192,14 +192,14 @@ namespace CyroTor
 
             public static void Init()
             {
-                List<string> list = new List<string>
+                List<string> mandatoryIDs = new List<string>
                 {
                     "torlavik:violent_cloth",
                     "gunboots"
                 };
-                List<string> list2 = null;
+                List<string> optionalIDs = null;
                 
-                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, list, list2);
+                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, mandatoryIDs, optionalIDs);
 
                 // Stored in keyID because the Harmony prefix reads it. Until this runs, keyID
                 // holds the enum default.
@@ -219,12 +219,12 @@ namespace CyroTor
      
             public static void Init()
             {
-                List<string> list = new List<string>
+                List<string> mandatoryIDs = new List<string>
                 {
                     "torlavik:snark_57"
                 };
                 
-                List<string> list2 = new List<string>
+                List<string> optionalIDs = new List<string>
                 {
                     "torlavik:travel_chest",
                     "torlavik:tarnisher_bag",
@@ -235,7 +235,7 @@ namespace CyroTor
                 };
                
                 
-                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, list, list2);
+                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, mandatoryIDs, optionalIDs);
          
                 // Counts mandatory and optional items together: snark_57 plus any three of the six
                 // listed.
@@ -307,12 +307,12 @@ namespace CyroTor
 
             public static void Init()
 			{
-				List<string> list = new List<string>
+				List<string> mandatoryIDs = new List<string>
                 {
 					"torlavik:piko_pip"
 				};
                 
-				List<string> list2 = new List<string>
+				List<string> optionalIDs = new List<string>
 				{
 					"backpack",
 					"torlavik:tarnisher_bag",
@@ -321,7 +321,7 @@ namespace CyroTor
 					"battle_standard"
 				};
                
-				AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, list, list2);
+				AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, mandatoryIDs, optionalIDs);
 				
 				keyID = ETGModCompatibility.ExtendEnum<CustomSynergyType>(CyroTor.ItemPack0.pre2, keyName);
                 entry.bonusSynergies.Add(keyID);
@@ -342,17 +342,17 @@ namespace CyroTor
 
 		    public static void Init()
 			{
-				List<string> list = new List<string> 
+				List<string> mandatoryIDs = new List<string> 
 				{
 					"torlavik:snark_57"
 				};
                 
-				List<string> list2 = new List<string>
+				List<string> optionalIDs = new List<string>
 				{
 					"torlavik:piko_pip"
 				};
 
-				AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, list, list2, true);
+				AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, mandatoryIDs, optionalIDs, true);
 				
 				keyID = ETGModCompatibility.ExtendEnum<CustomSynergyType>(CyroTor.ItemPack0.pre2, keyName);
                 entry.bonusSynergies.Add(keyID);

@@ -73,13 +73,13 @@ namespace Lorlerio.Inheritable
             else
             {
                 // Only falling and dodge rolling hide this one; there is no hub or spinfall check.
-                bool flag = base.LastOwner.IsFalling || base.LastOwner.IsDodgeRolling;
-                if (!this.currentlyHidden && flag)
+                bool shouldHide = base.LastOwner.IsFalling || base.LastOwner.IsDodgeRolling;
+                if (!this.currentlyHidden && shouldHide)
                 {
                     this.currentlyHidden = true;
                     this.sprite_instance.renderer.enabled = false;
                 }
-                else if (this.currentlyHidden && !flag)
+                else if (this.currentlyHidden && !shouldHide)
                 {
                     this.currentlyHidden = false;
                     this.sprite_instance.renderer.enabled = true;

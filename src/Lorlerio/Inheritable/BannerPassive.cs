@@ -92,7 +92,7 @@ namespace Lorlerio.Inheritable
                 // Hidden when forced, falling, dodge rolling (unless visibleDuringRoll), or in
                 // either spinfall clip. The foyer check sits outside the negation, so the banner
                 // is always hidden in the hub whatever the other flags say.
-                bool flag = !(!this.forcedHidden &&
+                bool shouldHide = !(!this.forcedHidden &&
                         !(this.Owner.IsFalling) &&
                         (!this.Owner.IsDodgeRolling || visibleDuringRoll) &&
                         !(this.Owner.spriteAnimator.CurrentClip.name.Equals("spinfall")) &&
@@ -100,12 +100,12 @@ namespace Lorlerio.Inheritable
                     ) || GameManager.Instance.IsFoyer;
 
                 // The renderer is switched only when the hidden state changes, not every frame.
-                if (!this.currentlyHidden && flag)
+                if (!this.currentlyHidden && shouldHide)
                 {
                     this.currentlyHidden = true;
                     this.sprite_instance.renderer.enabled = false;
                 }
-                else if (this.currentlyHidden && !flag)
+                else if (this.currentlyHidden && !shouldHide)
                 {
                     this.currentlyHidden = false;
                     this.sprite_instance.renderer.enabled = true;

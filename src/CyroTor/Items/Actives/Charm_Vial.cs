@@ -93,11 +93,11 @@ namespace CyroTor.Items.Actives
             // This must match the clip name "Burst" given above.
             goopCreator.burstAnim = "Burst";
 
-            foreach (tk2dSpriteAnimationFrame frame1 in burst.frames)
+            foreach (tk2dSpriteAnimationFrame frame in burst.frames)
             {
                 // Re-anchors each splash frame to its middle center so the burst is centered on
                 // the object.
-                GunTools.ConstructOffsetsFromAnchor(frame1.spriteCollection.spriteDefinitions[frame1.spriteId], tk2dBaseSprite.Anchor.MiddleCenter, null, false, true);
+                GunTools.ConstructOffsetsFromAnchor(frame.spriteCollection.spriteDefinitions[frame.spriteId], tk2dBaseSprite.Anchor.MiddleCenter, null, false, true);
             }
 
             item.quality = PickupObject.ItemQuality.C;

@@ -191,9 +191,9 @@ namespace CyroTor.Items.Actives
             bossCount = 0;
             // Bosses are counted so the item stays unusable in a room that holds only bosses,
             // which it never hits.
-            foreach (var item in enemyList)
+            foreach (var enemy in enemyList)
             {
-                if(item != null && item.healthHaver && item.healthHaver.IsBoss)
+                if(enemy != null && enemy.healthHaver && enemy.healthHaver.IsBoss)
                     bossCount++;
             }
             

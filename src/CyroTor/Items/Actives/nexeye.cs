@@ -292,9 +292,9 @@ namespace CyroTor.Items.Actives
             if(enemyList == null || enemyList.Count == 0)
                 return true;
 
-            foreach (var item in enemyList)
+            foreach (var enemy in enemyList)
             {
-                if(item != null && item.healthHaver.currentHealth > 0)
+                if(enemy != null && enemy.healthHaver.currentHealth > 0)
                     return false;
             }
 

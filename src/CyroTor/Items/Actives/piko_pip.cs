@@ -112,11 +112,11 @@ namespace CyroTor.Items.Actives
 			if(orbitalPrefab != null)
                 return;
 
-            GameObject eye = new GameObject(); // the parent to store it in without affecting sprite
+            GameObject pip = new GameObject(); // the parent to store it in without affecting sprite
 
-            eye.gameObject.AddComponent<tk2dSprite>().SetSprite(ItemPack0.SpriteSet, CyroTor.Resources.Actives.Piko_Pip.IdleID1);
+            pip.gameObject.AddComponent<tk2dSprite>().SetSprite(ItemPack0.SpriteSet, CyroTor.Resources.Actives.Piko_Pip.IdleID1);
 
-            tk2dSpriteAnimator animator = eye.AddComponent<tk2dSpriteAnimator>();
+            tk2dSpriteAnimator animator = pip.AddComponent<tk2dSpriteAnimator>();
             var clip = SpriteBuilder.AddAnimation(animator, ItemPack0.SpriteSet, new List<int>
             {
                 CyroTor.Resources.Actives.Piko_Pip.IdleID1,
@@ -160,18 +160,18 @@ namespace CyroTor.Items.Actives
             animator.defaultClipId = animator.Library.clips.IndexOf(clip);
             animator.playAutomatically = true;
 
-            eye.name = itemTrueName;
+            pip.name = itemTrueName;
 
 
             // Same 5x9 non-colliding body as the eye orbital, so it passes through walls and
             // actors.
-            var rigidbody = SpriteBuilder.SetUpSpeculativeRigidbody(eye.GetComponent<tk2dSprite>(), IntVector2.Zero, new IntVector2(5, 9));
+            var rigidbody = SpriteBuilder.SetUpSpeculativeRigidbody(pip.GetComponent<tk2dSprite>(), IntVector2.Zero, new IntVector2(5, 9));
 
             rigidbody.CollideWithTileMap = false;
             rigidbody.CollideWithOthers = false;
 
 
-            orbitalPrefab = eye.AddComponent<PlayerOrbital>();
+            orbitalPrefab = pip.AddComponent<PlayerOrbital>();
 
             orbitalPrefab.motionStyle = PlayerOrbital.OrbitalMotionStyle.ORBIT_PLAYER_ALWAYS;
             orbitalPrefab.shouldRotate = false;
@@ -181,11 +181,11 @@ namespace CyroTor.Items.Actives
             orbitalPrefab.SetOrbitalTier(1);
 
 
-            UnityEngine.Object.DontDestroyOnLoad(eye);
+            UnityEngine.Object.DontDestroyOnLoad(pip);
 
-            FakePrefab.MarkAsFakePrefab(eye);
+            FakePrefab.MarkAsFakePrefab(pip);
 
-            eye.SetActive(false);
+            pip.SetActive(false);
 		}
 
 		/// <summary>

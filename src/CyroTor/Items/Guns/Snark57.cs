@@ -32,9 +32,9 @@ namespace CyroTor.Items.Guns
                 "However, this weapon takes effort to reload, and could leave you open in the process.\n\n" +
                 "At the ready or on your hip, it's pretty stylish either way, though.\n";
             string sprite = "snarkgun";
-            int spriteID = 5;
-            int fireID = 10;
-            int reloadID = 5;
+            int spriteFPS = 5;
+            int fireFPS = 10;
+            int reloadFPS = 5;
 
             Gun gun = ETGMod.Databases.Items.NewGun(name, PickupObjectDatabase.GetById(35) as Gun, "rxmi0:"+sprite);
             // Moves the new gun's database key from the "outdated_gun_mods:" prefix to this pack's
@@ -49,9 +49,9 @@ namespace CyroTor.Items.Guns
             gun.ForcedPositionInAmmonomicon = Game.Items.Get("m1911").ForcedPositionInAmmonomicon - 1;
             //Sprite-Setting
             gun.gunSwitchGroup = (PickupObjectDatabase.GetById(81) as Gun).gunSwitchGroup;
-            gun.SetupSprite(null, "rxmi0:snarkgun_idle_001", spriteID);
-            gun.SetAnimationFPS(gun.shootAnimation, fireID);
-            gun.SetAnimationFPS(gun.reloadAnimation, reloadID);
+            gun.SetupSprite(null, "rxmi0:snarkgun_idle_001", spriteFPS);
+            gun.SetAnimationFPS(gun.shootAnimation, fireFPS);
+            gun.SetAnimationFPS(gun.reloadAnimation, reloadFPS);
             //Gun-Mechanics
             gun.AddProjectileModuleFrom((PickupObjectDatabase.GetById(56) as Gun), true, false);
             gun.InfiniteAmmo = false;

@@ -39,9 +39,9 @@ namespace CyroTor.Items.Passives
             sprites.SetSprite(ItemPack0.SpriteSet, CyroTor.Resources.Passives.Heart_Chest.IconID);
             item = obj.AddComponent<Heart_Chest>();
 
-            var itemName1 = "Where the Heart Is";
+            var shortDesc = "Where the Heart Is";
             var itemLongDesc = "Adds one heart container.\n\nYou can usually find a heart inside a person's chest, but this likely isn't what they meant.\n";
-            SetupItem(item, itemName1, itemLongDesc, ItemPack0.pre0);
+            SetupItem(item, shortDesc, itemLongDesc, ItemPack0.pre0);
 
             GunExt.SetName(item, itemTrueName);
             // Borrows the base game's heart_purse Ammonomicon slot so this item is listed beside

@@ -37,11 +37,11 @@ namespace CyroTor.Items.Passives
             sprites.SetSprite(ItemPack0.SpriteSet, CyroTor.Resources.Passives.Tarnisher_Bag.IconID);
             item = obj.AddComponent<Tarnisher_Bag>();
 
-            var itemName1 = "NSFG";
+            var shortDesc = "NSFG";
             var itemLongDesc = "Massively increases active item capacity, but reduces firing and reload speed.\n\nThis knapsack is made from the remains of a tarnisher by a Gungeoneer that " +
                 "likes to stockpile goods.\nFashion is another passion of said Gungeoneer, and made this knapsack a stylish accessory she showed off while traversing the depths of the gungeon." +
                 "\n\nUnfortunatly, while fashionable, light, and sturdy, it is still made from the remains of a tarnisher, and thus the wearer's weapons become a little rusty as a result...\n";
-            SetupItem(item, itemName1, itemLongDesc, ItemPack0.pre0);
+            SetupItem(item, shortDesc, itemLongDesc, ItemPack0.pre0);
 
             GunExt.SetName(item, itemTrueName);
             item.ForcedPositionInAmmonomicon = Gungeon.Game.Items["backpack"].ForcedPositionInAmmonomicon;

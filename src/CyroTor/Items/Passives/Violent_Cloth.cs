@@ -38,11 +38,11 @@ namespace CyroTor.Items.Passives
             sprites.SetSprite(ItemPack0.SpriteSet, CyroTor.Resources.Passives.Violent_Cloth.IconID);
             item = obj.AddComponent<Violent_Cloth>();
 
-            var itemName1 = "Wake Up, Choose Violence";
+            var shortDesc = "Wake Up, Choose Violence";
             var itemLongDesc = "A fashionable gungeoneer crafted a strip of cloth out of the physical manifestations of frustration and stress." +
                 "\n\nThe desire to retaliate against the gundead, and the gungeon itself, allows this cloth to fire manifested bullets of revenge outward in several directions when the wearer dodgerolls." +
                 "\n\nIt also looks a little cool.\n";
-            SetupItem(item, itemName1, itemLongDesc, ItemPack0.pre0);
+            SetupItem(item, shortDesc, itemLongDesc, ItemPack0.pre0);
 
             GunExt.SetName(item, itemTrueName);
             item.ForcedPositionInAmmonomicon = Gungeon.Game.Items["ancient_heros_bandana"].ForcedPositionInAmmonomicon;
@@ -160,9 +160,9 @@ namespace CyroTor.Items.Passives
 
                             // Roll speed times 1.2; ModifyProjSpeedForPlayer applies another 1.2.
                             // For example, a 3-unit roll over 0.5 s gives 6 × 1.44 = 8.64 units/s.
-                            var dogRollSpeed = ((rollLength / rollTime) * 1.2f);
+                            var dodgeRollSpeed = ((rollLength / rollTime) * 1.2f);
 
-                            ModifyProjSpeedForPlayer(projectile, dogRollSpeed);
+                            ModifyProjSpeedForPlayer(projectile, dodgeRollSpeed);
                         }
                     }
 
@@ -226,8 +226,8 @@ namespace CyroTor.Items.Passives
 
                         var rollLength = sourcePlayer.rollStats.GetModifiedDistance(sourcePlayer);
                         var rollTime = sourcePlayer.rollStats.GetModifiedTime(sourcePlayer);
-                        var dogRollSpeed = ((rollLength / rollTime) * 1.2f);
-                        ModifyProjSpeedForPlayer(projectile, dogRollSpeed);
+                        var dodgeRollSpeed = ((rollLength / rollTime) * 1.2f);
+                        ModifyProjSpeedForPlayer(projectile, dodgeRollSpeed);
                     }
                 }
 
@@ -265,9 +265,9 @@ namespace CyroTor.Items.Passives
         /// Applies the second 1.2 factor on top of the one in the caller. UpdateSpeed makes the new
         /// base speed take effect.
         /// </summary>
-        internal static void ModifyProjSpeedForPlayer(Projectile p, float dogRollSpeed)
+        internal static void ModifyProjSpeedForPlayer(Projectile p, float dodgeRollSpeed)
         {
-            p.baseData.speed = dogRollSpeed * 1.2f;
+            p.baseData.speed = dodgeRollSpeed * 1.2f;
             p.UpdateSpeed();
         }
         public static int metaCost = 8;

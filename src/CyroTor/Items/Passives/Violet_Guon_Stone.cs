@@ -44,14 +44,14 @@ namespace CyroTor.Items.Passives
             sprites.SetSprite(ItemPack0.SpriteSet, CyroTor.Resources.Passives.Violet_Guon_Stone.IconID);
             item = obj.AddComponent<Violet_Guon_Stone>();
 
-            var itemName1 = "... Power Overwhelming...";
+            var shortDesc = "... Power Overwhelming...";
 
 
             var itemLongDesc = "This violet shard of a Gungeon from a reality that once existed, but never did, makes you incredibly powerful." +
                 "\nTwo additional hearts, wildly bouncing, piercing bullets that travel far at high speed, enemies drop more casings, you reload and fire faster, and even have a high chance of finding keys when clearing a room!" +
                 "\n... But you also get a hefty dose of curse as well." +
                 "\n\nTaking a hit will free you of all this power.\n";
-            SetupItem(item, itemName1, itemLongDesc, ItemPack0.pre0);
+            SetupItem(item, shortDesc, itemLongDesc, ItemPack0.pre0);
 
             GunExt.SetName(item, itemTrueName);
             // Takes the Ammonomicon slot just before glass_guon_stone.
@@ -104,19 +104,19 @@ namespace CyroTor.Items.Passives
             // Builds the orbital only once; later calls reuse the cached prefab.
             if (orbitalPrefab != null) return;
 
-            var sprites = new GameObject();
-            var tk2dSprite = sprites.AddComponent<tk2dSprite>();
-            tk2dSprite.SetSprite(ItemPack0.SpriteSet, CyroTor.Resources.Passives.Violet_Guon_Stone.IdleID1);
-            sprites.name = itemTrueName;
+            var guon = new GameObject();
+            var sprite = guon.AddComponent<tk2dSprite>();
+            sprite.SetSprite(ItemPack0.SpriteSet, CyroTor.Resources.Passives.Violet_Guon_Stone.IdleID1);
+            guon.name = itemTrueName;
 
             // The collider is 5 by 9 pixels at zero offset.
-            SpeculativeRigidbody body = SpriteBuilder.SetUpSpeculativeRigidbody(sprites.GetComponent<tk2dSprite>(), new IntVector2(), new IntVector2(5, 9));
+            SpeculativeRigidbody body = SpriteBuilder.SetUpSpeculativeRigidbody(guon.GetComponent<tk2dSprite>(), new IntVector2(), new IntVector2(5, 9));
             body.CollideWithTileMap = false;
             body.CollideWithOthers = true;
             // On the enemy-bullet-blocker layer, the orbiting stone blocks enemy shots.
             body.PrimaryPixelCollider.CollisionLayer = CollisionLayer.EnemyBulletBlocker;
 
-            orbitalPrefab = sprites.AddComponent<PlayerOrbital>();
+            orbitalPrefab = guon.AddComponent<PlayerOrbital>();
             orbitalPrefab.motionStyle = PlayerOrbital.OrbitalMotionStyle.ORBIT_PLAYER_ALWAYS;
             orbitalPrefab.shouldRotate = false;
             orbitalPrefab.orbitRadius = 2.5f;
@@ -125,9 +125,9 @@ namespace CyroTor.Items.Passives
             orbitalPrefab.SetOrbitalTier(0);
 
             // The template survives scene loads and stays inactive, so only spawned copies orbit.
-            GameObject.DontDestroyOnLoad(sprites);
-            FakePrefab.MarkAsFakePrefab(sprites);
-            sprites.SetActive(false);
+            GameObject.DontDestroyOnLoad(guon);
+            FakePrefab.MarkAsFakePrefab(guon);
+            guon.SetActive(false);
         }
 
         //Needed flags
@@ -153,21 +153,21 @@ namespace CyroTor.Items.Passives
             }
             base.Pickup(player);
         }
-        private void RoomCleared(PlayerController obj)
+        private void RoomCleared(PlayerController player)
         {
             float randomValue = UnityEngine.Random.value;
             // When requirePlayerDamaged is false this always passes; when true, only below full
             // health.
-            if (!requirePlayerDamaged || obj.healthHaver.GetCurrentHealthPercentage() < 1f)
+            if (!requirePlayerDamaged || player.healthHaver.GetCurrentHealthPercentage() < 1f)
             {
                 // No roll at all if the player was hit in the cleared room.
-                if (!obj.CurrentRoom.PlayerHasTakenDamageInThisRoom)
+                if (!player.CurrentRoom.PlayerHasTakenDamageInThisRoom)
                 {
                     if (randomValue <= (chanceToSpawn / 100f))
                     {
-                        PickupObject byId = PickupObjectDatabase.GetById(spawnItemId);
+                        PickupObject itemToBeSpawned = PickupObjectDatabase.GetById(spawnItemId);
                         // Drops the pickup at the player's center with an upward push.
-                        LootEngine.SpawnItem(byId.gameObject, obj.specRigidbody.UnitCenter, Vector2.up, 1f, false, true, false);
+                        LootEngine.SpawnItem(itemToBeSpawned.gameObject, player.specRigidbody.UnitCenter, Vector2.up, 1f, false, true, false);
                     }
                 }
             }
