@@ -45,11 +45,9 @@ namespace CyroTor
                     "torlavik:travel_chest",
                     "torlavik:heart_chest"
                 };
-                List<string> optionalIDs = null;
-                
                 // Both listed items are mandatory. A null optional list means only those two
                 // count.
-                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, mandatoryIDs, optionalIDs);
+                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, mandatoryIDs, null);
 
                 // pre2 plus keyName names the new enum value, so keyName must differ between
                 // synergy classes.
@@ -96,9 +94,7 @@ namespace CyroTor
                     "torlavik:travel_chest"
                 };
 
-                List<string> optionalIDs = null;
-                
-                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, mandatoryIDs, optionalIDs);
+                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, mandatoryIDs, null);
 
                 CustomSynergyType synergyType = ETGModCompatibility.ExtendEnum<CustomSynergyType>(CyroTor.ItemPack0.pre2, keyName);
                 
@@ -197,9 +193,7 @@ namespace CyroTor
                     "torlavik:violent_cloth",
                     "gunboots"
                 };
-                List<string> optionalIDs = null;
-                
-                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, mandatoryIDs, optionalIDs);
+                AdvancedSynergyEntry entry = CustomSynergies.Add(nameKey, mandatoryIDs, null);
 
                 // Stored in keyID because the Harmony prefix reads it. Until this runs, keyID
                 // holds the enum default.

@@ -62,7 +62,7 @@ namespace CyroTor
             new Harmony(GUID).PatchAll();
             // Setup waits for the GameManager, which the item, shop and loot-table code below
             // depends on.
-            ETGModMainBehaviour.WaitForGameManagerStart(new System.Action<GameManager>(this.GMStart));
+            ETGModMainBehaviour.WaitForGameManagerStart(this.GMStart);
         }
 
         public void GMStart(GameManager manager)

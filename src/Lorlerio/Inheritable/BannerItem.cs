@@ -157,8 +157,6 @@ namespace Lorlerio.Inheritable
 
             this.sprite_instance = this.backpackInstance.GetComponent<tk2dSprite>();
 
-            Vector3 localPosition = this.sprite_instance.transform.localPosition;
-
             this.sprite_instance.PlaceAtLocalPositionByAnchor(new Vector2(0.5f, 0.25f), tk2dBaseSprite.Anchor.LowerLeft);
             this.sprite_instance.HeightOffGround = 0.2f;
             this.sprite_instance.UpdateZDepth();

@@ -125,8 +125,7 @@ namespace Lorlerio.Inheritable
 
                     this.sprite_instance.SetSprite(bannerSpriteSet, spriteId);
 
-                    Vector2 vector = this.Offset;
-                    this.sprite_instance.PlaceAtLocalPositionByAnchor(vector, tk2dBaseSprite.Anchor.LowerLeft);
+                    this.sprite_instance.PlaceAtLocalPositionByAnchor(this.Offset, tk2dBaseSprite.Anchor.LowerLeft);
                     this.sprite_instance.UpdateZDepth();
                     this.sprite_instance.UpdateZDepth();
                 }
@@ -213,7 +212,6 @@ namespace Lorlerio.Inheritable
             );
 
             this.sprite_instance = this.backpackInstance.GetComponent<tk2dSprite>();
-            Vector3 localPosition = this.sprite_instance.transform.localPosition;
 
             // Starting position only; the first visible Update replaces it with the facing offset.
             this.sprite_instance.PlaceAtLocalPositionByAnchor(new Vector2(0.5f, 0.25f), tk2dBaseSprite.Anchor.LowerLeft);

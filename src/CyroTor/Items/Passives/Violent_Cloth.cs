@@ -137,7 +137,7 @@ namespace CyroTor.Items.Passives
                         // With 8 shots over 315°: start -157.5, step 45, ending at +157.5, which
                         // leaves a 45° gap around the roll direction. With 16 over 337.5°: step
                         // 22.5 and a 22.5° gap.
-                        num = (this.ProjectileArcAngle / -2f) + (this.ProjectileArcAngle / (float)(this.NumProjectilesToFire - 1)) * (float)i;
+                        num = (this.ProjectileArcAngle / -2f) + (this.ProjectileArcAngle / (this.NumProjectilesToFire - 1)) * i;
                     }
                     
                     Projectile projectile = ((GameObject)SpawnManager.SpawnProjectile(CyroTor.Resources.Projectiles.Dark_Violet.SmallBulletBullet.gameObject, 
@@ -208,7 +208,7 @@ namespace CyroTor.Items.Passives
 
                 if (this.NumProjectilesToFire > 1)
                 {
-                    num = (this.ProjectileArcAngle / -2f) + (this.ProjectileArcAngle / (float)(this.NumProjectilesToFire - 1)) * (float)i;
+                    num = (this.ProjectileArcAngle / -2f) + (this.ProjectileArcAngle / (this.NumProjectilesToFire - 1)) * i;
                 }
 
                 Projectile projectile = ((GameObject)SpawnManager.SpawnProjectile(CyroTor.Resources.Projectiles.Dark_Violet.SmallBulletBullet.gameObject,

@@ -176,9 +176,8 @@ namespace CyroTor.Items.Passives
         {
             if (m_owner != null)
             {
-                PlayerController owner = m_owner;
                 // Detaches the handler so a destroyed stone no longer rolls for drops.
-                owner.OnRoomClearEvent -= RoomCleared;
+                m_owner.OnRoomClearEvent -= RoomCleared;
             }
             base.OnDestroy();
         }
