@@ -18,10 +18,10 @@ namespace CyroTor.Items
     {
         
         /// <summary>
-        /// Appends po to the base-game shop round-table loot table. The cost argument becomes the
-        /// drop weight, not a price, and each call adds another entry.
+        /// Appends po to the base-game shop round-table loot table with the given drop weight
+        /// (not a price). Each call adds another entry.
         /// </summary>
-        internal static void addToShopTablePool(PickupObject po, float cost, DungeonPrerequisite[] prereq = null)
+        internal static void addToShopTablePool(PickupObject po, float weight, DungeonPrerequisite[] prereq = null)
         {   //root/shared_auto_002/shop_gungeon_table_items_01.prefab
             GenericLootTable shopTable = ResourceManager.LoadAssetBundle("shared_auto_002").LoadAsset<GenericLootTable>("shop_gungeon_table_items_01");
             
@@ -32,7 +32,7 @@ namespace CyroTor.Items
             {
                 rawGameObject = po.gameObject,
                 pickupId = po.PickupObjectId,
-                weight = cost,
+                weight = weight,
                 forceDuplicatesPossible = true,
                 additionalPrerequisites = prereq
             });

@@ -93,11 +93,11 @@ namespace Lorlerio.Inheritable
 
                     string name = GetSpriteNameFromPlayerDirection();
                     this.sprite_instance.SetSprite(name);
-                    Vector2 vector;
+                    Vector2 offset;
                     // A name with no offset entry leaves the sprite where it was last placed.
-                    if (this.offsetMapping.TryGetValue(name, out vector))
+                    if (this.offsetMapping.TryGetValue(name, out offset))
                     {
-                        this.sprite_instance.PlaceAtLocalPositionByAnchor(vector, tk2dBaseSprite.Anchor.LowerLeft);
+                        this.sprite_instance.PlaceAtLocalPositionByAnchor(offset, tk2dBaseSprite.Anchor.LowerLeft);
                     }
                 }
                 // Depth is refreshed every frame, even while hidden.

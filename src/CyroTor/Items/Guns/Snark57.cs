@@ -74,10 +74,10 @@ namespace CyroTor.Items.Guns
             // Multiplies damage by 7.3, so a base of 10 becomes 73.
             bullet.baseData.damage *= 730.0f/100.0f;
             bullet.transform.parent = gun.barrelOffset;
-            var component = bullet.gameObject.GetOrAddComponent<PierceProjModifier>();
-            component.penetratesBreakables = true;
+            var pierceModifier = bullet.gameObject.GetOrAddComponent<PierceProjModifier>();
+            pierceModifier.penetratesBreakables = true;
             // Passes through up to 3 targets, including breakables.
-            component.penetration = 3;
+            pierceModifier.penetration = 3;
             gun.DefaultModule.ammoType = GameUIAmmoType.AmmoType.SKULL;
             gun.DefaultModule.projectiles[0] = bullet;
 

@@ -127,7 +127,7 @@ namespace CyroTor.Items.Passives
 
                 for (int i = 0; i < this.NumProjectilesToFire; i++)
                 {
-                    float num = 0f;
+                    float angleOffset = 0f;
                     
                     // With a single projectile the offset stays 0, which avoids dividing by zero;
                     // the shot goes straight back.
@@ -137,11 +137,11 @@ namespace CyroTor.Items.Passives
                         // With 8 shots over 315°: start -157.5, step 45, ending at +157.5, which
                         // leaves a 45° gap around the roll direction. With 16 over 337.5°: step
                         // 22.5 and a 22.5° gap.
-                        num = (this.ProjectileArcAngle / -2f) + (this.ProjectileArcAngle / (this.NumProjectilesToFire - 1)) * i;
+                        angleOffset = (this.ProjectileArcAngle / -2f) + (this.ProjectileArcAngle / (this.NumProjectilesToFire - 1)) * i;
                     }
                     
                     Projectile projectile = ((GameObject)SpawnManager.SpawnProjectile(CyroTor.Resources.Projectiles.Dark_Violet.SmallBulletBullet.gameObject, 
-                        sourcePlayer.CenterPosition, Quaternion.Euler(0f, 0f, BraveMathCollege.Atan2Degrees(dirVec * -1f) + num), false)).GetComponent<Projectile>();
+                        sourcePlayer.CenterPosition, Quaternion.Euler(0f, 0f, BraveMathCollege.Atan2Degrees(dirVec * -1f) + angleOffset), false)).GetComponent<Projectile>();
                     
                     if (projectile)
                     {
@@ -204,15 +204,15 @@ namespace CyroTor.Items.Passives
 
             for (int i = 0; i < this.NumProjectilesToFire; i++)
             {
-                float num = 0f;
+                float angleOffset = 0f;
 
                 if (this.NumProjectilesToFire > 1)
                 {
-                    num = (this.ProjectileArcAngle / -2f) + (this.ProjectileArcAngle / (this.NumProjectilesToFire - 1)) * i;
+                    angleOffset = (this.ProjectileArcAngle / -2f) + (this.ProjectileArcAngle / (this.NumProjectilesToFire - 1)) * i;
                 }
 
                 Projectile projectile = ((GameObject)SpawnManager.SpawnProjectile(CyroTor.Resources.Projectiles.Dark_Violet.SmallBulletBullet.gameObject,
-                    sourcePlayer.CenterPosition, Quaternion.Euler(0f, 0f, BraveMathCollege.Atan2Degrees(dirVec * -1f) + num), false)).GetComponent<Projectile>();
+                    sourcePlayer.CenterPosition, Quaternion.Euler(0f, 0f, BraveMathCollege.Atan2Degrees(dirVec * -1f) + angleOffset), false)).GetComponent<Projectile>();
 
                 if (projectile)
                 {
